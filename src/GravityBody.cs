@@ -19,7 +19,7 @@ public class GravityBody : MonoBehaviour
          {
              if(objectBody != null)
              {
-                 CurrentAttraction.Attract(objectBody);
+                 gravityVector = CurrentAttraction.Attract(objectBody);
              }
          }
 	}

@@ -22,10 +22,10 @@ static class Program
 		return g;
 	}
 
-	static void Send (string message, object value = null)
+	static void Send (string message)
 	{
 		foreach (Transform t in Object.FindObjectsOfType<Transform> ())
-			t.gameObject.SendMessage (message, value);
+			t.gameObject.SendMessage (message);
 	}
 
 	static void Frame (float seconds)

@@ -23,6 +23,7 @@ public class Player : MonoBehaviour
 	private bool onGround;
 	private float lookAngle;
 	private float jumpTimer;
+	private bool jumpPressed;
 	private float whistle;
 
 	void Start ()
@@ -72,6 +73,10 @@ public class Player : MonoBehaviour
 	public void Update ()
 	{
 		jumpTimer -= Time.deltaTime;
+		// A press is kept for the next physics step, which this frame may not have.
+		if (Input.GetKeyDown ("space")) {
+			jumpPressed = true;
+		}
 		// The rolling sound fades as the jump window runs out after leaving the ground.
 		GetComponent <AudioSource> ().volume = jumpTimer * GetComponent <Rigidbody> ().velocity.magnitude;
 		//whistle
@@ -121,7 +126,7 @@ public class Player : MonoBehaviour
 		gravVector = gravVector.normalized * gravity;
 		rb.AddForce (gravVector, ForceMode.Force);
 		//jump
-		if (jumpTimer > 0 && Input.GetKeyDown ("space")) {
+		if (jumpTimer > 0 && jumpPressed) {
 			feetSource.pitch = Random.Range (0.9f, 1.1f);
 			feetSource.volume = 1;
 			feetSource.PlayOneShot (jumpClip);
@@ -129,6 +134,7 @@ public class Player : MonoBehaviour
 			rb.AddForce (-gravVector / 2, ForceMode.Impulse);
 			jumpTimer = 0;
 		}
+		jumpPressed = false;
 		
 		//rotation
 		Quaternion changeRot = Quaternion.FromToRotation (transform.up, -gravVector);

@@ -53,6 +53,7 @@ public class PlayerTests : SceneTest
 		ball.SendMessage ("OnCollisionStay", ground);
 		Time.deltaTime = 0.5f;
 		ball.SendMessage ("Update");
+		Input.keysDown.Clear (); // the press's frame ends before the next physics step
 		ball.SendMessage ("FixedUpdate");
 		Assert.True (body.velocity.y > 4);
 		Assert.Equal (0, body.velocity.x);

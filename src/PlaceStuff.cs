@@ -63,7 +63,7 @@ public class PlaceStuff : MonoBehaviour
             
             GameObject pickedObject = objectArray[index]; //the random item picked
 
-            PlaceObject(pickedObject, new Vector3(randX, sampleHeight, randZ),randsize); //place teh object in the world
+            PlaceObject(pickedObject, new Vector3(randX, terrain.transform.position.y + sampleHeight, randZ),randsize); //place teh object in the world
         }
 
     }
@@ -83,7 +83,10 @@ public class PlaceStuff : MonoBehaviour
 
                     GameObject pickedObject = objectArray[index]; //the random item picked
                     
-                    PlaceObject(pickedObject, new Vector3(x, Terrain.activeTerrain.SampleHeight(new Vector3(x, 0, z)), z),true); //place teh object in the world
+                    float treeX = terrainX + x * terrainWidth / (terrain.terrainData.heightmapWidth - 1); //the heightmap point's world position
+                    float treeZ = terrainZ + z * terrainHeight / (terrain.terrainData.heightmapHeight - 1);
+
+                    PlaceObject(pickedObject, new Vector3(treeX, terrain.transform.position.y + Terrain.activeTerrain.SampleHeight(new Vector3(treeX, 0, treeZ)), treeZ),true); //place teh object in the world
                 }
       
             }
@@ -112,7 +115,7 @@ public class PlaceStuff : MonoBehaviour
     void PaintTerrain()
     {
         // A last dimension of 2 requires the terrain to have exactly two texture layers.
-        float[,,] map = new float[terrain.terrainData.alphamapWidth, terrain.terrainData.alphamapHeight, 2];//3rd parameter is the thing you are trying to blend
+        float[,,] map = new float[terrain.terrainData.alphamapHeight, terrain.terrainData.alphamapWidth, 2];//3rd parameter is the thing you are trying to blend
 
         //for every pixel in the blend map
         for (int z = 0; z < terrain.terrainData.alphamapHeight; z++)
@@ -124,10 +127,10 @@ public class PlaceStuff : MonoBehaviour
 
                 float height = terrain.terrainData.GetHeight(x, z); //get teh height of the terrain
 
-                // GetHeight gives world units, so height 5 gives weights 0.25 and 0.75.
-                float steepness = height / 20;
-                map[x, z, 0] = steepness;
-                map[x, z, 1] = 1 - steepness;
+                // GetHeight gives world units, so height 5 gives weights 0.25 and 0.75; from 20 up the first layer is whole.
+                float steepness = Mathf.Clamp(height / 20, 0, 1);
+                map[z, x, 0] = steepness; //alphamaps are indexed [y, x]
+                map[z, x, 1] = 1 - steepness;
             }
         }
 

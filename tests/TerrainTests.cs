@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -5,12 +6,13 @@ using Xunit;
 
 public class TerrainTests : SceneTest
 {
-	TerrainData data = new TerrainData { size = new Vector3 (33, 100, 33), heightmapWidth = 33, heightmapHeight = 33, alphamapWidth = 32, alphamapHeight = 32 };
+	TerrainData data = new TerrainData { size = new Vector3 (64, 100, 64), heightmapWidth = 33, heightmapHeight = 33, alphamapWidth = 32, alphamapHeight = 32 };
 	PlaceStuff place;
 
 	public TerrainTests ()
 	{
 		GameObject terrain = Make ("Terrain");
+		terrain.transform.position = new Vector3 (100, 10, 50);
 		terrain.AddComponent<Terrain> ().terrainData = data;
 		place = terrain.AddComponent<PlaceStuff> ();
 		place.numberOfEachObjectToPlace = 4;
@@ -30,20 +32,21 @@ public class TerrainTests : SceneTest
 		float[,,] map = data.GetAlphamaps (0, 0, 32, 32);
 		for (int x = 0; x < 32; x++)
 			for (int z = 0; z < 32; z++) {
-				Assert.Equal (data.GetHeight (x, z) / 20, map[x, z, 0]);
-				Assert.Equal (1, map[x, z, 0] + map[x, z, 1], 5);
+				Assert.Equal (data.GetHeight (x, z) / 20, map[z, x, 0]);
+				Assert.Equal (1, map[z, x, 0] + map[z, x, 1], 5);
 			}
 
 		float offset = (float)typeof (PlaceStuff).GetField ("perlinOffset", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (place);
-		int trees = 0;
+		List<Vector3> trees = new List<Vector3> ();
 		for (int x = 0; x < 33; x += 5)
 			for (int z = 0; z < 33; z += 5)
 				if (Mathf.PerlinNoise (x / 33f * 10 + offset, z / 33f * 10 + offset) >= .5f)
-					trees++;
+					trees.Add (new Vector3 (100 + 2 * x, 10 + data.GetHeight (x, z), 50 + 2 * z));
 		Assert.Equal (4, place.everything.Count (o => o.name == "Rock"));
 		Assert.Equal (4, place.everything.Count (o => o.tag == "flower"));
-		Assert.Equal (trees, place.everything.Count (o => o.name == "Tree"));
-		Assert.Equal (8 + trees, place.everything.Count);
+		Assert.Equal (trees, place.everything.Where (o => o.name == "Tree").Select (o => o.transform.position));
+		Assert.Equal (8 + trees.Count, place.everything.Count);
+		Assert.All (place.everything, o => Assert.Equal (10 + Terrain.activeTerrain.SampleHeight (o.transform.position), o.transform.position.y));
 	}
 
 	[Fact]

@@ -231,7 +231,7 @@ namespace UnityEngine
 		}
 	}
 
-	// The sizes are set by the host. Heights are kept as given, indexed [y, x] as Unity's are.
+	// The sizes are set by the host. Heights and alphamaps are kept as given, indexed [y, x] as Unity's are.
 	public class TerrainData
 	{
 		public Vector3 size;

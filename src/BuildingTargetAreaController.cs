@@ -31,7 +31,7 @@ public class BuildingTargetAreaController : MonoBehaviour
 				other.gameObject.GetComponent <CarPassengerController> ().RemovePassenger ();
 				gameObject.SetActive (false);
 				// After the drop-off, every TaxiPassenger in the scene gets enableTargetArea.
-				TaxiPassenger[] passengers = (TaxiPassenger[]) Object.FindObjectsOfType (typeof(TaxiPassenger));
+				TaxiPassenger[] passengers = FindObjectsOfType <TaxiPassenger> ();
 				foreach (TaxiPassenger passenger in passengers) {
 					passenger.enableTargetArea ();
 				}

@@ -102,7 +102,7 @@ public class Player : MonoBehaviour
 		//it is ready
 		if (whistle == 1 && !exploded) {
 			Transform mainCameraTransform = Camera.main.transform;
-			GameObject burst = (GameObject)Instantiate (explosion, mainCameraTransform.position + mainCameraTransform.forward,
+			GameObject burst = Instantiate (explosion, mainCameraTransform.position + mainCameraTransform.forward,
 				mainCameraTransform.rotation);
 			burst.transform.SetParent (mainCameraTransform);
 			whistleSource.Stop ();

@@ -27,18 +27,10 @@ namespace UnityEngine
 			GameObject.scene.Remove (obj as GameObject);
 		}
 
+		// The components of that type on active objects.
 		public static T[] FindObjectsOfType<T> () where T : Object
 		{
-			return (T[])FindObjectsOfType (typeof (T));
-		}
-
-		// The components of that type on active objects, in an array of that very type.
-		public static Object[] FindObjectsOfType (Type type)
-		{
-			Component[] found = GameObject.scene.Where (g => g.activeSelf).SelectMany (g => g.components).Where (type.IsInstanceOfType).ToArray ();
-			Object[] result = (Object[])Array.CreateInstance (type, found.Length);
-			Array.Copy (found, result, found.Length);
-			return result;
+			return GameObject.scene.Where (g => g.activeSelf).SelectMany (g => g.components).OfType<T> ().ToArray ();
 		}
 	}
 

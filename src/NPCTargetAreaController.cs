@@ -36,11 +36,11 @@ public class NPCTargetAreaController : MonoBehaviour
                 gameObject.SetActive(false);
             
                 // After one pickup, disableTargetArea is called on every passenger.
-                TaxiPassenger[] Taxis = FindObjectsOfType<TaxiPassenger>();
+                TaxiPassenger[] passengers = FindObjectsOfType<TaxiPassenger>();
 
-                foreach(TaxiPassenger taxi in Taxis)
+                foreach(TaxiPassenger passenger in passengers)
                 {
-                    taxi.disableTargetArea();
+                    passenger.disableTargetArea();
                 }
             }
         }

@@ -128,9 +128,9 @@ public class PlaceStuff : MonoBehaviour
                 float height = terrain.terrainData.GetHeight(x, z); //get teh height of the terrain
 
                 // GetHeight gives world units, so height 5 gives weights 0.25 and 0.75; from 20 up the first layer is whole.
-                float steepness = Mathf.Clamp(height / 20, 0, 1);
-                map[z, x, 0] = steepness; //alphamaps are indexed [y, x]
-                map[z, x, 1] = 1 - steepness;
+                float weight = Mathf.Clamp(height / 20, 0, 1);
+                map[z, x, 0] = weight; //alphamaps are indexed [y, x]
+                map[z, x, 1] = 1 - weight;
             }
         }
 
@@ -140,12 +140,12 @@ public class PlaceStuff : MonoBehaviour
     void PlaceObject(GameObject thing, Vector3 position,bool randSize = false)
     {
         // Only the yaw is random, so objects stay upright.
-        GameObject prefab = GameObject.Instantiate(thing, position, Quaternion.Euler(new Vector3(0, Random.Range(0, 360), 0))); //Create a copy of the game object
-        everything.Add(prefab);
+        GameObject copy = GameObject.Instantiate(thing, position, Quaternion.Euler(new Vector3(0, Random.Range(0, 360), 0))); //Create a copy of the game object
+        everything.Add(copy);
         if(randSize)
         {
             // The int overload excludes its max, so the scale is a whole number from 1 to 9.
-            prefab.transform.localScale = Vector3.one * Random.Range(1, 10);
+            copy.transform.localScale = Vector3.one * Random.Range(1, 10);
         }
     }
 

@@ -122,9 +122,6 @@ public class PlaceStuff : MonoBehaviour
         {
             for (int x = 0; x < terrain.terrainData.alphamapWidth; x++)
             {
-                float normX = x * 1f / (terrain.terrainData.alphamapWidth - 1);//change it ot a percentage
-                float normZ = z * 1f / (terrain.terrainData.alphamapHeight - 1);
-
                 float height = terrain.terrainData.GetHeight(x, z); //get teh height of the terrain
 
                 // GetHeight gives world units, so height 5 gives weights 0.25 and 0.75; from 20 up the first layer is whole.

@@ -28,8 +28,7 @@ public class Player : MonoBehaviour
 
 	void Start ()
 	{
-		Vector3 dir = Random.onUnitSphere;
-		transform.position += dir * planetDistance;
+		transform.position += Random.onUnitSphere * planetDistance;
 		
 		// A random direction flattened onto the plane across gravity gives a sideways launch
 		// tangent to the planet.
@@ -143,21 +142,17 @@ public class Player : MonoBehaviour
 		transform.rotation);
 		
 		
-		Vector3 forward = transform.forward * Input.GetAxis ("Vertical") * speed;
-		Vector3 right = transform.right * Input.GetAxis ("Horizontal") * speed;
-		
-		Vector3 verticalVelocity = Vector3.ProjectOnPlane (rb.velocity, -GetGravityVector ());
 		float x = Input.GetAxis ("Horizontal") * speed;
 		float z = Input.GetAxis ("Vertical") * speed;
 		
 		Vector3 moveDirection = transform.forward * z + transform.right * x;
 		
-		Vector3 verticalVelocityEx = Vector3.ProjectOnPlane (rb.velocity, -GetGravityVector ());
+		Vector3 surfaceVelocity = Vector3.ProjectOnPlane (rb.velocity, -GetGravityVector ());
 		
-		Vector3 totalMove = moveDirection + verticalVelocityEx;
+		Vector3 totalMove = moveDirection + surfaceVelocity;
 		// Movement along the surface is capped at maxSpeed. Speed already above it is kept but not
 		// increased: with maxSpeed 5 and 8 already, a push toward 10 gives 8.
-		float magAtStart = Mathf.Min (totalMove.magnitude, Mathf.Max (maxSpeed, verticalVelocityEx.magnitude));
+		float magAtStart = Mathf.Min (totalMove.magnitude, Mathf.Max (maxSpeed, surfaceVelocity.magnitude));
 		//move
 		rb.velocity = totalMove.normalized * magAtStart + GetGravityVector () * Vector3.Dot (rb.velocity, GetGravityVector ());
 	}

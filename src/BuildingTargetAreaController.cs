@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class BuildingTargetAreaController : MonoBehaviour
 {
-	public BuildingTargetAreaController ()
-	{
-
-	}
-
 	// Use this for initialization
 	void Start ()
 	{

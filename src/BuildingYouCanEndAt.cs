@@ -6,9 +6,6 @@ public class BuildingYouCanEndAt : MonoBehaviour
 	public string buildingName;
 	private bool isActiveTargetBuilding;
 
-	public BuildingYouCanEndAt ()
-	{
-	}
 	// Use this for initialization
 	void Start ()
 	{

@@ -7,10 +7,6 @@ public class CarPassengerController : MonoBehaviour
 	public Transform exitPoint;
 	public GameObject pointer;
 	
-	public CarPassengerController ()
-	{
-	}
-	
 	// Use this for initialization
 	void Start ()
 	{

@@ -5,10 +5,6 @@ public class ScriptAndLifeController : MonoBehaviour
 	public int moneyLeft;
 	public int currentFare;
 
-	public ScriptAndLifeController ()
-	{
-	}
-
 	/// <summary>
 	/// Keeps the fare now pending; 0 means none is.
 	/// </summary>

@@ -7,10 +7,6 @@ public class TaxiPassenger : MonoBehaviour
 	public int fare;
 	public bool inCar;
 
-	public TaxiPassenger ()
-	{
-	}
-
 	/// <summary>
 	/// Hides this passenger's pickup area. enableTargetArea shows it again unless the passenger has
 	/// been picked up: inCar stays set after the drop-off, so a delivered passenger is not offered again.
